@@ -34,6 +34,7 @@ public class TurnManager : MonoBehaviour
         playerMoves = 3;
 
         managementTurn = true;
+        actionTurn = false;
     }
 
     private void Update()
