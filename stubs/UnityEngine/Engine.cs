@@ -32,7 +32,7 @@ namespace UnityEngine
         // An object kept outside the scene, as a prefab is: never updated, found or shown.
         public static GameObject Prefab(string name) => new GameObject(name, false);
 
-        internal static IEnumerable<GameObject> Shown() => objects.Where(o => o.activeInHierarchy).ToArray();
+        internal static IEnumerable<GameObject> Shown() => objects.Where(o => o.activeInHierarchy);
 
         static void Call(MonoBehaviour behaviour, string method, params object[] args) =>
             behaviour.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(behaviour, args);
