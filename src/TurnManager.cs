@@ -74,7 +74,7 @@ public class TurnManager : MonoBehaviour
     {
         if (player1Score != player2Score)
         {
-            if (player1Score >= 5)
+            if (player1Score >= 5 && player1Score > player2Score)
             {
                 player1Wins.SetActive(true);
                 gameWon = true;

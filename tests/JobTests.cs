@@ -121,6 +121,7 @@ public class JobTests
 
     [Theory]
     [InlineData(5, 4, "Player 1 wins")]
+    [InlineData(5, 6, "Player 2 wins")]
     [InlineData(5, 5, null)]
     public void FivePointsWinUnlessTiedAndAnyKeyLeaves(int player1Score, int player2Score, string wins)
     {
