@@ -13,7 +13,7 @@ public class MidLine : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (pieceCounter == 6 && !TurnManager.managementTurn)
+        if (pieceCounter >= 6 && !TurnManager.managementTurn)
         {
             TurnManager.actionTurn = true;
 
