@@ -75,7 +75,7 @@ public class Player : MonoBehaviour
             }
 
             transform.position = new Vector3(transform.position.x, lanes[increase].transform.position.y, transform.position.z);
-            cursorPosition = (increase);
+            cursorPosition = increase;
         }
 
         if (Input.GetAxisRaw("Vertical") == 0)

@@ -71,7 +71,7 @@ public class Player2 : MonoBehaviour
             }
 
             transform.position = new Vector3(transform.position.x, lanes[increase].transform.position.y, transform.position.z);
-            cursorPosition = (increase);
+            cursorPosition = increase;
         }
 
         //Spawning pieces

@@ -47,7 +47,7 @@ public class TurnManager : MonoBehaviour
         {
             managementTurn = false;
 
-            if (piecesInLanes == (6))
+            if (piecesInLanes == 6)
             {
                 MathTime();
             }
